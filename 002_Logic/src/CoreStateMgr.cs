@@ -1,10 +1,8 @@
 using System;
-using Com.ObbeRio.ThemedLevel;
 using LH.DataModels;
 using LH.GameData;
 using UnityEngine;
 using System.Collections;
-using com.obberio.gameaudio.manager;
 using MeldeTroLib.Text;
 
 public class CoreStateMgr : MonoBehaviour {

@@ -299,9 +299,9 @@ public class CreateLandscapeManager:MonoBehaviour
 
     private RageSpline GetOverNextSpline()
     {
-        // Index current + count - 4, wrapped once. With 5 splines and current 2 this gives 3, the
-        // spline just ahead. The value must stay below twice the array length.
-        int overnextSplineIndex = m_currentSpline + m_SplineCount - 4;
+        // Index current + count - 3, wrapped once. With 5 splines and current 2 this gives 4, the
+        // spline after the next one. The value must stay below twice the array length.
+        int overnextSplineIndex = m_currentSpline + m_SplineCount - 3;
 
         if (overnextSplineIndex >= m_spline.Length) {
             overnextSplineIndex -= m_spline.Length;

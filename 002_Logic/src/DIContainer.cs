@@ -1,4 +1,4 @@
-using ChBgLib.Text;
+using MeldeTroLib.Text;
 using UnityEngine;
 
 

@@ -103,7 +103,7 @@ public class HelpMenuController : GUIStateBase
 			StartCoroutine(CoreStateMgr.Instance.StartStage());
 		}
 		ClientInfo.Player.BaseData.PlayedTutorial=true;
-		ProfileMgr<VELBEVEX.DataModels.PlayerData>.GetProfileMgr().SaveCurrentProfile();
+		ProfileMgr<LH.DataModels.PlayerData>.GetProfileMgr().SaveCurrentProfile();
 	}
 	
 	private IEnumerator NextStepCoroutine() 

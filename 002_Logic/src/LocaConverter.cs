@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using ChBgLib.Text;
-using CoinShop;
+using MeldeTroLib.Text;
 using UnityEngine;
 
 public static class LocaConverter
@@ -90,7 +89,7 @@ public static class LocaConverter
 
         // Other purchase types log an error and return an empty string instead of a name; the
         // second argument of Tr is the NameId.
-        if (balancingData.Type == PurchaseTypes.PlaceableObject)
+        if (balancingData.Type == CoinShopElementTypes.Placeable)
         {
             return LocaHelper.Tr("item_" + balancingData.NameId + "_name", balancingData.NameId);
         }
@@ -104,7 +103,7 @@ public static class LocaConverter
     {
         CoinShopBalancingData balancingData = CoinShopBalancingDataProvider.GetBalancingData(name);
 
-        if (balancingData.Type == PurchaseTypes.PlaceableObject)
+        if (balancingData.Type == CoinShopElementTypes.Placeable)
         {
             return LocaHelper.Tr("item_" + balancingData.NameId + "_desc", balancingData.NameId);
         }

@@ -6,7 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using SmoothMoves;
-using VELBEVEX.DataModels;
+using LH.DataModels;
 
 public class MainCharacterController : MonoBehaviour
 {
@@ -574,6 +574,9 @@ public class MainCharacterController : MonoBehaviour
 		
 		HandleFireFlyGlow();
 		
+		int fireFlies = Math.Min(3, Math.Max(0, (int)Math.Ceiling(ClientInfo.Player.CurrentStage.NightScore)));
+		if(fireFlies != oldCount) UpdateFireFlies(fireFlies);
+		
 		HandleEyeAnims();
 	}
 	
@@ -974,8 +977,15 @@ public class MainCharacterController : MonoBehaviour
 		OnGameEnd();
 	}
 
+	private bool m_gameEnded;
 	void OnGameEnd()
 	{
+		if(m_gameEnded) return;
+		m_gameEnded = true;
+		PlayerOperations.UpdateHighScore(ClientInfo.Player);
+		PlayerOperations.AdjustCoins(ClientInfo.Player.BaseData, ClientInfo.Player.CurrentStage.CoinsCollected * (ClientInfo.Player.BaseData.BoughtCoinMultiplier ? 2 : 1), "collected");
+		if(ClientInfo.Player.BaseData.Level < 100) PlayerOperations.CheckForLevelup(ClientInfo.Player.BaseData);
+		CoreStateMgr.Instance.GoToMenu("Menu_Main");
 	}
 	
 }

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using LH.GameData;
 using LH.DataModels;
-using LH.GameTypes;
 using MeldeTroLib.Text;
 
 

@@ -1,4 +1,4 @@
-using VELBEVEX.GameData;
+using LH.GameData;
 using UnityEngine;
 
 public class StageController : MonoBehaviour

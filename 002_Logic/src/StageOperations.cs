@@ -31,6 +31,7 @@ public static class StageOperations
     internal static void SwitchDayTime(StageGameData stage, DayPartTypes m_dayPart)
     {
         stage.SwitchDayPart(m_dayPart);
+        if (m_dayPart == DayPartTypes.AM && CreateLandscapeManager.Instance != null) CreateLandscapeManager.Instance.NewDay();
     }
     
 

@@ -1,0 +1,5 @@
+public enum BallState
+{
+	Big,
+	Small
+}

@@ -1,0 +1,6 @@
+public enum CoinShopElementTypes
+{
+	Placeable,
+	Clothes,
+	Other
+}

@@ -1,0 +1,7 @@
+namespace VELBEVEX.DataModels
+{
+	public class TrackData
+	{
+		public string Name { get; set; }
+	}
+}

@@ -1,0 +1,5 @@
+public enum DayPartTypes
+{
+	AM,
+	PM
+}

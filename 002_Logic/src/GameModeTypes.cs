@@ -1,0 +1,5 @@
+public enum GameModeTypes
+{
+	Normal,
+	Fever
+}

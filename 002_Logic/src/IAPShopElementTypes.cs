@@ -1,0 +1,6 @@
+public enum IAPShopElementTypes
+{
+	Coins,
+	CoinMultiplier,
+	Set
+}

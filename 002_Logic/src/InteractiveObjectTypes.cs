@@ -1,0 +1,8 @@
+public enum InteractiveObjectTypes
+{
+	Grass,
+	Mushroom,
+	ConeFlower,
+	BerryBush,
+	CurlyStaff
+}

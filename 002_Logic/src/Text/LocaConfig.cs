@@ -1,0 +1,7 @@
+/// <summary>
+/// The language the texts are shown in: English, German or Chinese.
+/// </summary>
+public class LocaConfig
+{
+	public string CurrentLanguage = "English";
+}

@@ -1,0 +1,36 @@
+// Stand-in for the engine's Rect and LayerMask: a 2D rectangle, and a bit mask of layers.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Rect : IEquatable<Rect>
+	{
+		public float x;
+		public float y;
+		public float width;
+		public float height;
+
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
+
+		public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
+		public static bool operator !=(Rect a, Rect b) => !(a == b);
+		public bool Equals(Rect other) => this == other;
+		public override bool Equals(object other) => other is Rect r && this == r;
+		public override int GetHashCode() => HashCode.Combine(x, y, width, height);
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+	}
+
+	public struct LayerMask
+	{
+		public int value { get; set; }
+		public static implicit operator int(LayerMask mask) => mask.value;
+		public static implicit operator LayerMask(int intVal) => new LayerMask { value = intVal };
+	}
+}

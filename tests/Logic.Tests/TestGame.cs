@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using LH.DataModels;
+using LH.GameData;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Puts the game's static state (profile storage, balancing tables, the player) back to a fresh
+/// start for each test.
+/// </summary>
+public static class TestGame
+{
+	public static PlayerData NewPlayer(int level = 1, int coins = 0)
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "logic-tests-" + Guid.NewGuid() + ".prefs"));
+		UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
+		CoreStateMgr.LocaConfig.CurrentLanguage = "English";
+		TaskBalancingDataProvider.Init();
+		CollectableBalancingDataProvider.Init();
+		GlobalBalancingDataProvider.Init();
+		CoinShopBalancingDataProvider.Init();
+		IapBalancingDataProvider.Init();
+		DIContainer.GetAnalyticsPluginMgr().Init();
+
+		PlayerOperations.CreateNewPlayer();
+		PlayerData player = ProfileMgr<PlayerData>.GetProfileMgr().CurrentProfile;
+		player.Level = level;
+		player.Coins = coins;
+		ClientInfo.Player = new PlayerGameData(player);
+		ClientInfo.Player.CurrentStage = new StageGameData();
+		StageController.m_currentStage = ClientInfo.Player.CurrentStage;
+		return player;
+	}
+
+	/// <summary>
+	/// Every message logged from now on, until the next call.
+	/// </summary>
+	public static List<string> Log = new List<string>();
+
+	static TestGame()
+	{
+		UnityEngine.Application.logMessageReceived += (message, stackTrace, type) => Log.Add(message);
+	}
+
+	public static List<string> CaptureLog()
+	{
+		Log = new List<string>();
+		return Log;
+	}
+}
