@@ -1,5 +1,6 @@
 using System.Collections;
 using LH.DataModels;
+using MeldeTroLib.Text;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +17,7 @@ public class StartupLoadingMgr : MonoBehaviour
 	{
 		ClientInfo.Player.BaseData.IntroPlayed = true;
 		ProfileMgr<PlayerData>.GetProfileMgr().SaveCurrentProfile();
+		CoreStateMgr.Instance.AsynchStatusController.ShowGlobalLoading(LocaHelper.Tr("loading_desc", "Lade"));
 		StartInitialLoadingChain();
 	}
 

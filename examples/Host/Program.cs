@@ -19,11 +19,7 @@ static class Program
 
 		Engine.Reset();
 		Scenes.Register();
-		// StageScenes (Stage1, Stage2) lives in StageScenes.cs, written separately; it is called
-		// through reflection so the host builds with or without it.
-		var stages = Type.GetType("StageScenes")?.GetMethod("Register");
-		if (stages != null) stages.Invoke(null, null);
-		else Console.WriteLine("(no StageScenes: the stages are not registered)");
+		StageScenes.Register();   // Stage1, Stage2 (StageScenes.cs)
 
 		Engine.Load(Scenes.All[start]);
 
@@ -52,7 +48,8 @@ static class Program
 		switch (command)
 		{
 			case "wait":
-				Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) { Console.WriteLine("wait needs seconds, e.g. wait 2.5"); return; }
+				Engine.Run(seconds);
 				break;
 			case "click":
 				GameObject target = Live().FirstOrDefault(go => go.name == arg);

@@ -114,9 +114,12 @@ static class Scenes
 
 	static void Popups()
 	{
-		GenericToasterController t = Buttons(Make<GenericToasterController>("Popups"), "m_Check", "m_Decline", "m_BlockBackgroundInputCollider");
+		GenericToasterController t = Make<GenericToasterController>("Popups");
 		Set(t, "m_ToasterText", Label("ToasterText", AnimObj(t, "m_ToasterAnimation", "Toaster_TaskCompleted", "Toaster_TaskCompleted_End").transform));
-		Set(t, "m_PopUpText", Label("PopUpText", AnimObj(t, "m_PopUpAnimation", "Menu_Popup", "Menu_PopOut").transform));
+		// The pop-up's buttons sit inside it, so showing the pop-up shows them.
+		Transform popUp = AnimObj(t, "m_PopUpAnimation", "Menu_Popup", "Menu_PopOut").transform;
+		Set(t, "m_PopUpText", Label("PopUpText", popUp));
+		foreach (string f in new[] { "m_Check", "m_Decline", "m_BlockBackgroundInputCollider" }) Set(t, f, Button(Plain(f), popUp));
 	}
 
 	static void Extras()

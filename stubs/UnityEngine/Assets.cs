@@ -17,7 +17,6 @@ namespace UnityEngine
 			m_Colors = new Dictionary<string, Color>(source.m_Colors);
 		}
 
-		internal override Object CloneAsset() => new Material(this) { m_Name = m_Name + "(Clone)" };
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
 		/// <summary>The colour set under that name, or (0, 0, 0, 0) when none was.</summary>

@@ -16,10 +16,10 @@ namespace UnityEngine
 		public bool playOnAwake { get; set; } = true;
 
 		/// <summary>True from Play until the clip's length has passed (a looping clip goes on) or Stop.</summary>
-		public bool isPlaying { get; private set; }
+		[field: NonSerialized] public bool isPlaying { get; private set; }
 
 		/// <summary>The clip last given to PlayOneShot (one-shots leave isPlaying alone).</summary>
-		internal AudioClip lastOneShot { get; private set; }
+		[field: NonSerialized] internal AudioClip lastOneShot { get; private set; }
 
 		public void Play()
 		{

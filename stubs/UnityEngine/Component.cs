@@ -15,11 +15,13 @@ namespace UnityEngine
 		public Transform transform => m_GameObject.m_Transform;
 		public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
 		public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
+
 		public Rigidbody rigidbody => m_GameObject.rigidbody;
 		public Collider collider => m_GameObject.collider;
 		public Camera camera => m_GameObject.camera;
 		public Animation animation => m_GameObject.animation;
 		public Renderer renderer => m_GameObject.renderer;
+
 		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
 		public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
@@ -29,6 +31,7 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_GameObject.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
+
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_GameObject.SendMessage(methodName, value, options);
 		public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, options);
 
@@ -55,8 +58,5 @@ namespace UnityEngine
 				Engine.EnabledChanged(this);
 			}
 		}
-
-		// For Instantiate: the flag copied without messages.
-		internal bool m_EnabledRaw { get => m_Enabled; set => m_Enabled = value; }
 	}
 }

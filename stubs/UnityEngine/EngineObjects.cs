@@ -276,9 +276,8 @@ namespace UnityEngine
 		{
 			if (Object.IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject ?? (original as Component)?.m_GameObject;
-			if (source == null)
-				return original.CloneAsset();
+			GameObject source = original as GameObject ?? (original as Component)?.m_GameObject
+				?? throw new ArgumentException("Only a GameObject or a component can be instantiated here.");
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<Component> sources = new List<Component>();
 			GameObject clone;
@@ -328,12 +327,10 @@ namespace UnityEngine
 		// or of a [Serializable] object; delegates and [NonSerialized] fields keep the copy's own value.
 		private static void CopyFields(object source, object target, Dictionary<object, object> map)
 		{
-			for (Type t = source.GetType(); t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			for (Type t = source.GetType(); t != typeof(object) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Declared))
 					if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType))
 						f.SetValue(target, CopyValue(f.GetValue(source), map));
-			if (source is Behaviour b)
-				((Behaviour)target).m_EnabledRaw = b.m_EnabledRaw;
 		}
 
 		// An Object of the cloned tree maps to its clone; arrays, List<T>, Dictionary<K, V> and objects of

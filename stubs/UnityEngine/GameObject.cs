@@ -75,6 +75,7 @@ namespace UnityEngine
 		/// <summary>On an active scene object the new script gets Awake and OnEnable at once.</summary>
 		public T AddComponent<T>() where T : Component => (T)Engine.AddComponent(this, typeof(T));
 		public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType);
+
 		public Component GetComponent(Type type) => m_Components.Find(c => type.IsInstanceOfType(c));
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component[] GetComponents(Type type) => m_Components.FindAll(c => type.IsInstanceOfType(c)).ToArray();

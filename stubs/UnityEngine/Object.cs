@@ -9,7 +9,7 @@ namespace UnityEngine
 		private static int s_NextInstanceId;
 		[NonSerialized] internal string m_Name;
 		[NonSerialized] internal bool m_Destroyed;
-		[NonSerialized] private int m_InstanceId = ++s_NextInstanceId;
+		[NonSerialized] private readonly int m_InstanceId = ++s_NextInstanceId;
 
 		public virtual string name { get => m_Name; set => m_Name = value; }
 		public int GetInstanceID() => m_InstanceId;
@@ -24,15 +24,6 @@ namespace UnityEngine
 		public override bool Equals(object other) => other == null ? IsNull(this) : other is Object o && this == o;
 		public override int GetHashCode() => m_InstanceId;
 		public override string ToString() => (IsNull(this) ? "null" : name) + " (" + GetType().FullName + ")";
-
-		// Instantiate of an object that is no GameObject or component (an asset): a copy of it.
-		internal virtual Object CloneAsset()
-		{
-			Object copy = (Object)MemberwiseClone();
-			copy.m_InstanceId = ++s_NextInstanceId;
-			copy.m_Name = m_Name + "(Clone)";
-			return copy;
-		}
 
 		/// <summary>Clones a GameObject, or the GameObject tree of a component (returning the clone's matching component).</summary>
 		public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);

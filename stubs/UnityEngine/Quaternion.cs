@@ -32,25 +32,16 @@ namespace UnityEngine
 
 		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-		/// <summary>The Euler angles in degrees, each within 0..360.</summary>
+		/// <summary>The Euler angles in degrees, each within 0..360 (read from the rotation matrix Ry * Rx * Rz).</summary>
 		public Vector3 eulerAngles
 		{
 			get
 			{
-				// Rows of the rotation matrix Ry * Rx * Rz that the angles are read from.
 				double m12 = 2.0 * (y * z - w * x);
 				double ax = Math.Asin(Math.Max(-1.0, Math.Min(1.0, -m12)));
-				double ay, az;
-				if (Math.Abs(m12) < 0.99999)
-				{
-					ay = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
-					az = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
-				}
-				else
-				{
-					ay = Math.Atan2(-2.0 * (x * z - w * y), 1.0 - 2.0 * (y * y + z * z));
-					az = 0.0;
-				}
+				bool gimbal = Math.Abs(m12) >= 0.99999;
+				double ay = gimbal ? Math.Atan2(-2.0 * (x * z - w * y), 1.0 - 2.0 * (y * y + z * z)) : Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
+				double az = gimbal ? 0.0 : Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
 				return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
 			}
 		}
@@ -58,14 +49,8 @@ namespace UnityEngine
 		private static float Degrees(double radians)
 		{
 			float d = (float)(radians * Mathf.Rad2Deg % 360.0);
-			d = d < 0f ? d + 360f : d + 0f;
+			d = d < 0f ? d + 360f : d + 0f; // + 0 turns -0 into 0
 			return d >= 360f ? 0f : d;
-		}
-
-		public static Quaternion Inverse(Quaternion q)
-		{
-			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
-			return n <= 0f ? identity : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

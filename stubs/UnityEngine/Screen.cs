@@ -1,15 +1,7 @@
 // Stand-in for the engine's Screen and ScreenOrientation: the device screen, its size set by the host.
 namespace UnityEngine
 {
-	public enum ScreenOrientation
-	{
-		Unknown = 0,
-		Portrait = 1,
-		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
-		AutoRotation = 5
-	}
+	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
 
 	public static class Screen
 	{

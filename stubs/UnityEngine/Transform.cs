@@ -13,6 +13,7 @@ namespace UnityEngine
 		internal Vector3 m_LocalScale = Vector3.one;
 
 		internal Transform() { }
+
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 		public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
@@ -24,13 +25,10 @@ namespace UnityEngine
 			set => m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value);
 		}
 
-		public Quaternion rotation
-		{
-			get => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
-			set => m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
-		}
+		public Quaternion rotation => m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
+		public Vector3 localEulerAngles => m_LocalRotation.eulerAngles;
 		public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
 		/// <summary>A point from this transform's space to the world (scale and position; rotation is left out).</summary>
@@ -40,7 +38,7 @@ namespace UnityEngine
 		private static Vector3 Divide(Vector3 v, Vector3 s) =>
 			new Vector3(s.x == 0f ? 0f : v.x / s.x, s.y == 0f ? 0f : v.y / s.y, s.z == 0f ? 0f : v.z / s.z);
 
-		/// <summary>Setting it keeps the world position, rotation and scale, like the engine.</summary>
+		/// <summary>Setting it keeps the world position and scale, like the engine.</summary>
 		public Transform parent { get => m_Parent; set => SetParent(value, true); }
 
 		public void SetParent(Transform parent, bool worldPositionStays = true)
@@ -56,14 +54,12 @@ namespace UnityEngine
 				}
 			}
 			Vector3 worldPosition = position, worldScale = lossyScale;
-			Quaternion worldRotation = rotation;
 			m_Parent?.m_Children.Remove(this);
 			m_Parent = parent;
 			parent?.m_Children.Add(this);
 			if (worldPositionStays)
 			{
 				position = worldPosition;
-				rotation = worldRotation;
 				m_LocalScale = parent == null ? worldScale : Divide(worldScale, parent.lossyScale);
 			}
 			Engine.Refresh(m_GameObject);

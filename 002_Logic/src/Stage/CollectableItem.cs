@@ -18,6 +18,7 @@ public class CollectableItem : MonoBehaviour
 			return;
 		m_collected = true;
 
+		Debug.Log("Collected " + m_NameId);
 		StageOperations.CollectItem(ClientInfo.Player.CurrentStage, m_NameId);
 
 		if (m_CollectSFX != null)
