@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using LH.DataModels;
 using LH.GameData;
 using UnityEngine;
@@ -161,5 +162,27 @@ public class ProfileTests
 
 		Assert.Equal(new[] { "Player is null - WTF", "Player.BaseData is null - WTF", "Player.BaseData.Highscore is null - WTF", "Player.CurrentStage is null - WTF" }, log);
 		Assert.Empty(noStage.BaseData.HighscoreNew);
+	}
+
+	[Fact]
+	public void AFinishedTriggerIsSavedToastedAndReported()
+	{
+		TestGame.StartHost();
+		PlayerData player = ClientInfo.Player.BaseData;
+		List<TriggerData> triggers = TaskBalancingDataProvider.GetBalancingData(player.CurrentTask.NameId).TriggerList;
+		List<string> log = TestGame.CaptureLog();
+
+		TaskOperations.RegisterTrigger(player, triggers[0].Type, triggers[0].ParamId, TriggerOperationType.Set, (int)triggers[0].Value, "2");
+		TaskOperations.RegisterTrigger(player, triggers[1].Type, triggers[1].ParamId, TriggerOperationType.Set, (int)triggers[1].Value, "bought");
+		player.Level = 100;
+		TaskOperations.RegisterTrigger(player, triggers[2].Type, triggers[2].ParamId, TriggerOperationType.Set, (int)triggers[2].Value, "2");
+		UnityEngine.Engine.Run(5);
+
+		Assert.Equal(new[] { (int)triggers[0].Value, (int)triggers[1].Value, 0 }, player.CurrentTask.TriggerDoneList);
+		Assert.True(ProfileMgr<PlayerData>.GetProfileMgr().LoadCurrentProfile());
+		Assert.Equal((int)triggers[1].Value, ProfileMgr<PlayerData>.GetProfileMgr().CurrentProfile.CurrentTask.TriggerDoneList[1]);
+		Assert.Equal(new[] { "label ToasterText: " + LocaConverter.GetTaskLabelText(triggers[0].Type, triggers[0].ParamId, triggers[0].Value) }, log.Where(l => l.StartsWith("label ToasterText")));
+		Assert.Contains("Analytics event task_completed: task=level_1, value=2, param=" + triggers[0].ParamId, log);
+		Assert.Contains("Analytics event task_completed: task=level_1, value=bought, param=" + triggers[1].ParamId, log);
 	}
 }

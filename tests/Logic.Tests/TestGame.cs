@@ -45,6 +45,27 @@ public static class TestGame
 		UnityEngine.Application.logMessageReceived += (message, stackTrace, type) => Log.Add(message);
 	}
 
+	/// <summary>
+	/// Starts the game as the host does, from a new profile, and runs it until the main menu shows.
+	/// </summary>
+	public static void StartHost()
+	{
+		UnityEngine.Engine.Reset();
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "logic-tests-" + Guid.NewGuid() + ".prefs"));
+		foreach (string scenes in new[] { "Scenes", "StageScenes" })
+		{
+			typeof(SceneKit).Assembly.GetType(scenes).GetMethod("Register").Invoke(null, null);
+		}
+		UnityEngine.Application.LoadLevel("Start");
+		UnityEngine.Engine.Run(10);
+	}
+
+	public static void Click(string name)
+	{
+		UnityEngine.GameObject.Find(name).SendMessage("OnClick");
+		UnityEngine.Engine.Frame();
+	}
+
 	public static List<string> CaptureLog()
 	{
 		Log = new List<string>();
