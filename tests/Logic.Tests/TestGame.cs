@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using LH.DataModels;
 using LH.GameData;
 using Xunit;
@@ -51,6 +52,7 @@ public static class TestGame
 	public static void StartHost()
 	{
 		UnityEngine.Engine.Reset();
+		UnityEngine.Application.systemLanguage = UnityEngine.SystemLanguage.English;
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "logic-tests-" + Guid.NewGuid() + ".prefs"));
 		foreach (string scenes in new[] { "Scenes", "StageScenes" })
 		{
@@ -60,9 +62,19 @@ public static class TestGame
 		UnityEngine.Engine.Run(10);
 	}
 
+	public static UnityEngine.GameObject Active(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.activeInHierarchy && go.name == name);
+	}
+
+	/// <summary>
+	/// The active object NAME gets OnClick, as the UI kit sends it, then a frame runs.
+	/// </summary>
 	public static void Click(string name)
 	{
-		UnityEngine.GameObject.Find(name).SendMessage("OnClick");
+		UnityEngine.GameObject go = Active(name);
+		Assert.True(go != null, "no active object named " + name);
+		go.SendMessage("OnClick");
 		UnityEngine.Engine.Frame();
 	}
 
