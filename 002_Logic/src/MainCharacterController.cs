@@ -977,11 +977,8 @@ public class MainCharacterController : MonoBehaviour
 		OnGameEnd();
 	}
 
-	private bool m_gameEnded;
 	void OnGameEnd()
 	{
-		if(m_gameEnded) return;
-		m_gameEnded = true;
 		PlayerOperations.UpdateHighScore(ClientInfo.Player);
 		PlayerOperations.AdjustCoins(ClientInfo.Player.BaseData, ClientInfo.Player.CurrentStage.CoinsCollected * (ClientInfo.Player.BaseData.BoughtCoinMultiplier ? 2 : 1), "collected");
 		if(ClientInfo.Player.BaseData.Level < 100) PlayerOperations.CheckForLevelup(ClientInfo.Player.BaseData);

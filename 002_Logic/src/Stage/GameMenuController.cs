@@ -84,11 +84,6 @@ public class GameMenuController : MonoBehaviour
 			}
 		}
 
-		if (triggers.Count > m_TaskLabels.Length)
-		{
-			Debug.LogError("GameMenuController: " + triggers.Count + " task triggers but only " + m_TaskLabels.Length + " labels");
-		}
-
 		StartCoroutine(HideStartUpTasks());
 	}
 
@@ -111,10 +106,5 @@ public class GameMenuController : MonoBehaviour
 	private void OnDestroy()
 	{
 		PauseButton.Clicked -= PauseButton_Clicked;
-		// A run left while paused must not start the next one paused.
-		if (CoreStateMgr.Instance != null)
-		{
-			CoreStateMgr.Instance.m_IsPaused = false;
-		}
 	}
 }
