@@ -348,6 +348,31 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
+	public void TheConeFlowerSwallowsAndSpitsAtItsBodyTriggerAndTheCurlyStaffOpensItsChute()
+	{
+		StartStage();
+		MoveHeroTo(0f);
+		GameObject cone = ItemDestroyManager.Instance.AddObject(V(200f, 0f), "ConeFlower_01");
+		GameObject staff = ItemDestroyManager.Instance.AddObject(V(900f, 20f), "CurlyStaff_01");
+		Engine.Frame();
+
+		cone.SendMessage("OnTriggerEnter", Hero.collider);
+		Assert.False(Hero.m_CurrCharAnim.gameObject.activeSelf);
+		Assert.Equal(cone.GetComponent<ConeFlower>().m_Anchor.position, Hero.transform.position);
+		Engine.Run(0.5f);
+		Assert.False(Hero.m_CurrCharAnim.gameObject.activeSelf);
+		Engine.Run(0.2f);
+		Assert.True(Hero.m_CurrCharAnim.gameObject.activeSelf);
+		Assert.True(Body.velocity.y > 200f);
+
+		GameObject chute = staff.transform.Find("Chute").gameObject;
+		Assert.False(chute.activeSelf);
+		staff.SendMessage("OnTriggerEnter", Hero.collider);
+		Assert.True(chute.activeSelf);
+		Assert.Equal(900f, Hero.transform.position.x);
+	}
+
+	[Fact]
 	public void CharacterJumpsAndKeepsItsSpeedLimits()
 	{
 		StartStage();
