@@ -125,7 +125,8 @@ public class StageTests : IDisposable
 		StartStage();
 		foreach (string name in new[] { "note", "double_note", "coin", "firefly" })
 		{
-			GameObject item = UnityEngine.Object.FindObjectsOfType<CollectableItem>().First(c => c.name == name).gameObject;
+			GameObject item = ItemDestroyManager.Instance.AddObject(Hero.transform.position, name);
+			Engine.Frame();
 			item.SendMessage("OnTriggerEnter", Hero.collider);
 			item.SendMessage("OnTriggerEnter", Hero.collider);
 			Engine.Frame();
