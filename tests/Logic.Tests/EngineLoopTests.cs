@@ -13,14 +13,10 @@ using static SceneKit;
 /// </summary>
 public class EngineLoopTests : IDisposable
 {
-	readonly string m_PrefsFile = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-
 	public void Dispose()
 	{
-		Engine.Reset();
-		ClientInfo.CoreStateMgr = null;
+		TestGame.Reset();
 		LeafCharacter.SetValue(null, null);
-		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", m_PrefsFile);
 	}
 
 	static readonly FieldInfo LeafCharacter = typeof(Leaf).GetField("m_char", BindingFlags.NonPublic | BindingFlags.Static);

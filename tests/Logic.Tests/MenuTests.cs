@@ -13,14 +13,9 @@ using static SceneKit;
 /// </summary>
 public class MenuTests : IDisposable
 {
-	readonly string m_PrefsFile = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-
 	public void Dispose()
 	{
-		Engine.Reset();
-		ClientInfo.CoreStateMgr = null;
-		CoreUIMgr.Instance = null;
-		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", m_PrefsFile);
+		TestGame.Reset();
 	}
 
 	static readonly string[] GuiScenes = { "Popups", "Menu_Background", "Menu_Main", "Menu_Extras", "Menu_Options", "Menu_Help", "Menu_IAP", "Menu_Tasks", "Menu_Highscore", "Menu_MyHoppetee" };

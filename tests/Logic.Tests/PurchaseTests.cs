@@ -13,9 +13,8 @@ public class PurchaseTests : IDisposable
 {
 	public void Dispose()
 	{
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		((List<GoogleSkuInfo>)typeof(BillingPlugin).GetField("m_products", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		Engine.Reset();
+		TestGame.Reset();
 	}
 
 	[Fact]

@@ -13,15 +13,10 @@ using Balance = GlobalBalancingDataProvider;
 // A stage run (issue 6): the jobs as the host drives them, then the rules they rest on.
 public class StageTests : IDisposable
 {
-	readonly string m_PrefsFile = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
-
 	public void Dispose()
 	{
-		Engine.Reset();
-		ClientInfo.CoreStateMgr = null;
-		CoreUIMgr.Instance = null;
+		TestGame.Reset();
 		TaskTable.SetValue(null, null);
-		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", m_PrefsFile);
 	}
 
 	const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;

@@ -62,6 +62,16 @@ public static class TestGame
 		UnityEngine.Engine.Run(10);
 	}
 
+	/// <summary>
+	/// Forgets every object of the engine and the two managers' instances.
+	/// </summary>
+	public static void Reset()
+	{
+		UnityEngine.Engine.Reset();
+		ClientInfo.CoreStateMgr = null;
+		ClientInfo.CoreUIMgr = null;
+	}
+
 	public static UnityEngine.GameObject Active(string name)
 	{
 		return UnityEngine.Object.FindObjectsOfType<UnityEngine.Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.activeInHierarchy && go.name == name);
