@@ -17,6 +17,7 @@ public class StageTests : IDisposable
 	{
 		TestGame.Reset();
 		TaskTable.SetValue(null, null);
+		PlayerOperations.LevelChanged = null;
 	}
 
 	const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
@@ -142,12 +143,25 @@ public class StageTests : IDisposable
 		for (int i = 0; i < triggers.Count; i++) player.CurrentTask.TriggerDoneList[i] = (int)triggers[i].Value;
 		StageGameData run = Stage;
 		foreach (string item in new[] { "coin", "coin", "coin", "note" }) StageOperations.CollectItem(run, item);
+		// in the air all day; level 2 then draws "26 seconds in the air" among its tasks
+		Hero.SendMessage("OnCollisionEnter", new Collision());
+		Engine.Frame();
+		Hero.SendMessage("OnCollisionExit", new Collision());
+		Input.SetMouseButton(0, true);
+		Engine.Frame();
+		Input.SetMouseButton(0, false);
+		Engine.Frame();
+		PlayerOperations.LevelChanged = () => UnityEngine.Random.seed = 6;
+		List<string> log = TestGame.CaptureLog();
 
 		Engine.Run(Balance.DayDuration + 0.1f);
-		Assert.Equal((DayPartTypes.PM, 0f), (run.CurrentDayPart, run.NightScore));
+		Assert.Equal((DayPartTypes.PM, 0f, true), (run.CurrentDayPart, run.NightScore, Hero.m_isJumping));
+		Assert.True(run.OverallJumpTime > 30f);
 		Assert.Equal(new[] { 10, 1 }, player.HighscoreNew.Single());
 		Assert.Equal((10 + 2 * 3, 2), (player.Coins, player.Level));
+		Assert.Contains(TriggerTypes.OverallJumpDuration, Triggers.Select(t => t.Type));
 		Assert.Equal(new[] { 0, 0, 0 }, player.CurrentTask.TriggerDoneList);
+		Assert.DoesNotContain(log, l => l.StartsWith("label ToasterText") || l.Contains("level_2"));
 
 		Engine.Run(3f);
 		Assert.IsType<MainMenuController>(CoreUIMgr.Instance.CurrentGUIState);

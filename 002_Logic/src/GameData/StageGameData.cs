@@ -4,7 +4,8 @@ using System.Collections.Generic;
 namespace LH.GameData
 {
 	/// <summary>
-	/// Score and clock of the run being played. Every stat registers its task trigger as it changes.
+	/// Score and clock of the run being played. Every stat registers its task trigger as it changes,
+	/// until the run has ended (NightScoreZero), so the level-up's new tasks start from zero.
 	/// The numbers come from GlobalBalancingDataProvider.
 	/// </summary>
 	public class StageGameData
@@ -158,11 +159,13 @@ namespace LH.GameData
 
 		private void RegisterCollected(string nameId, int count)
 		{
+			if (m_nightScoreZeroRaised) return;
 			TaskOperations.RegisterTrigger(ClientInfo.Player.BaseData, TriggerTypes.Collect, nameId, TriggerOperationType.Set, count);
 		}
 
 		private void Register(TriggerTypes type, TriggerOperationType operation, int value)
 		{
+			if (m_nightScoreZeroRaised) return;
 			TaskOperations.RegisterTrigger(ClientInfo.Player.BaseData, type, string.Empty, operation, value);
 		}
 	}
