@@ -159,14 +159,13 @@ namespace LH.GameData
 
 		private void RegisterCollected(string nameId, int count)
 		{
-			if (m_nightScoreZeroRaised) return;
-			TaskOperations.RegisterTrigger(ClientInfo.Player.BaseData, TriggerTypes.Collect, nameId, TriggerOperationType.Set, count);
+			Register(TriggerTypes.Collect, TriggerOperationType.Set, count, nameId);
 		}
 
-		private void Register(TriggerTypes type, TriggerOperationType operation, int value)
+		private void Register(TriggerTypes type, TriggerOperationType operation, int value, string paramId = "")
 		{
 			if (m_nightScoreZeroRaised) return;
-			TaskOperations.RegisterTrigger(ClientInfo.Player.BaseData, type, string.Empty, operation, value);
+			TaskOperations.RegisterTrigger(ClientInfo.Player.BaseData, type, paramId, operation, value);
 		}
 	}
 }
