@@ -93,5 +93,6 @@ public class ShopAndTextTests
 	{
 		Assert.Equal(English.Texts.Keys.OrderBy(k => k), German.Texts.Keys.OrderBy(k => k));
 		Assert.Equal(English.Texts.Keys.OrderBy(k => k), Chinese.Texts.Keys.OrderBy(k => k));
+		Assert.Equal("德文", Chinese.Texts["mo_btn_german"]); // the German button names German, not English
 	}
 }
