@@ -32,6 +32,7 @@ public class AsynchStatusController : MonoBehaviour {
 
     private Queue<DispatchMessage> m_DispatchMessages = new Queue<DispatchMessage>();
     private bool disabledIris = true;
+    private Coroutine m_DelayedDeactivate;
 
     public float IrisDelayTime = 1f;
 
@@ -185,10 +186,12 @@ public class AsynchStatusController : MonoBehaviour {
                     }
 			break;
 		case DispatchMessage.Status.GlobalLoading:
-		    // The enter animation plays only when the overlay is hidden, so repeated
-		    // global-loading calls just update the text and do not restart the iris.
-		    if (!m_GlobalLoadingSpinner.active)
+		    // The enter animation plays only when the overlay is hidden or leaving (its pending
+		    // deactivation is then cancelled), so repeated global-loading calls just update the text
+		    // and do not restart the iris.
+		    if (!m_GlobalLoadingSpinner.active || disabledIris)
 		    {
+                if (m_DelayedDeactivate != null) StopCoroutine(m_DelayedDeactivate);
                 m_Animations.Play("LoadingScreen_Enter");
                 // Marks that an enter animation ran, so the next stop plays the matching leave
                 // animation.
@@ -211,7 +214,7 @@ public class AsynchStatusController : MonoBehaviour {
                 disabledIris = true;
                 // Deactivation waits for the clip length so the leave animation stays visible
                 // until it ends.
-                StartCoroutine(DelayedDeactivate(m_GlobalLoadingSpinner, m_Animations["LoadingScreen_Leave"].length));
+                m_DelayedDeactivate = StartCoroutine(DelayedDeactivate(m_GlobalLoadingSpinner, m_Animations["LoadingScreen_Leave"].length));
             } else {
                 m_GlobalLoadingSpinner.SetActiveRecursively(false);
             }

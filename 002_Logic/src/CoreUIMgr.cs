@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Root of the menu state machine. Exactly one menu state is current; popups are shown over it and
@@ -89,10 +90,9 @@ public class CoreUIMgr : MonoBehaviour
 
 	void Update()
 	{
-		if (Input.GetKeyUp(KeyCode.Escape))
+		// Escape does nothing while no state is current (during loading or a stage).
+		if (Input.GetKeyUp(KeyCode.Escape) && CurrentGUIState != null)
 		{
-			// Throws if Escape is pressed before any state has been entered, since CurrentGUIState
-			// is still null then.
 			CurrentGUIState.SendMessage("BackButton_Clicked");
 		}
 	}
@@ -258,7 +258,7 @@ public class CoreUIMgr : MonoBehaviour
 				if (state != "Menu_Background")
 				{
 					Debug.Log("Same Menu so leave!");
-					yield return StartCoroutine(LeaveStateAsynch());
+					yield return StartCoroutine(LeaveStateAsynch(false));
 				}
 			}
 			else if (CurrentGUIState != States["Menu_Background"] && state != "Menu_Background")
@@ -270,7 +270,7 @@ public class CoreUIMgr : MonoBehaviour
 			else
 			{
 				Debug.Log("Leave Menu before");
-				yield return StartCoroutine(LeaveStateAsynch());
+				yield return StartCoroutine(LeaveStateAsynch(false));
 				CurrentGUIState = States[state];
 
 				Debug.Log("Enter new Menu");
@@ -313,7 +313,7 @@ public class CoreUIMgr : MonoBehaviour
 			CurrentGUIState = stateBase;
 
 
-			PopupQueue.Enqueue(state);
+			PopupQueue = new Queue<string>(new[] { state }.Concat(PopupQueue));
 			yield return StartCoroutine(CurrentGUIState.Enter());
 		}
 		else
@@ -324,7 +324,11 @@ public class CoreUIMgr : MonoBehaviour
 		Debug.Log("PopUp Queue Count after try show: " + PopupQueue.Count);
 	}
 
-	IEnumerator HandleLeaveMenu()
+	/// <summary>
+	/// Inside a menu transition (showQueuedPopup false) the popups keep waiting and IsPopupSafe stays
+	/// false; the transition shows one at its end.
+	/// </summary>
+	IEnumerator HandleLeaveMenu(bool showQueuedPopup)
 	{
 		IsPopupSafe = false;
 
@@ -346,6 +350,11 @@ public class CoreUIMgr : MonoBehaviour
 		else
 		{
 			StartCoroutine(CurrentGUIState.Leave());
+		}
+
+		if (!showQueuedPopup)
+		{
+			yield break;
 		}
 
 		IsPopupSafe = true;
@@ -395,7 +404,7 @@ public class CoreUIMgr : MonoBehaviour
 		StartCoroutine(LeaveStateAsynch());
 	}
 
-	public IEnumerator LeaveStateAsynch()
+	public IEnumerator LeaveStateAsynch(bool showQueuedPopup = true)
 	{
 		if (CurrentGUIState != null && CurrentGUIState.IsPopUp)
 		{
@@ -403,7 +412,7 @@ public class CoreUIMgr : MonoBehaviour
 		}
 		else
 		{
-			yield return StartCoroutine(HandleLeaveMenu());
+			yield return StartCoroutine(HandleLeaveMenu(showQueuedPopup));
 		}
 	}
 

@@ -246,8 +246,9 @@ public class CreateLandscapeManager:MonoBehaviour
 
         for (int i = 0; i < m_ElementCountPerSpline; i++) {
             if (firstSpline && i == 0) {
-                // The start hill adds points 0 to 5, and the loop carries on from index 5.
+                // The start hill adds points 0 to 5, so the loop's i++ carries on at index 6.
                 i = CreateGameStartHill(spline);
+                continue;
             }
 
             // When m_nextWaterIn is not above 0 here it is -1, so this spline follows a water

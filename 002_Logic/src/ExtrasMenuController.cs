@@ -43,6 +43,7 @@ public class ExtrasMenuController : GUIStateBase
 
 	private float m_infoTextDuration = 4.0f;
 	private bool infoTextActive = false;
+	private int infoTextTimers = 0;
 	private int sumOfCoinsSpend = 0;
 
 	void Awake()
@@ -217,10 +218,11 @@ public class ExtrasMenuController : GUIStateBase
 	}
 	
 	private IEnumerator InfoTextFadeOutBuffer() {
+		int timer = ++infoTextTimers;
 		yield return new WaitForSeconds(m_infoTextDuration);
-		// An older timer may still fire after a newer click; it only hides the text if it is still
-		// showing.
-		if(infoTextActive) {
+		// An older timer may still fire after a newer click; only the newest one hides the text, and
+		// only if it is still showing.
+		if(infoTextActive && timer == infoTextTimers) {
 			InfoTextFadeOut();
 		}
 	}

@@ -93,7 +93,10 @@ public class GenericToasterController : MonoBehaviour
 		} else {
 			m_ToasterAnimation.Play("Toaster_TaskCompleted_End");
 			yield return new WaitForSeconds(m_ToasterAnimation["Toaster_TaskCompleted_End"].length);
-			m_ToasterAnimation.gameObject.SetActiveRecursively(false);	
+			// A toast asked for during the end animation keeps the toaster shown.
+			if(m_InfosToShow.Count == 0) {
+				m_ToasterAnimation.gameObject.SetActiveRecursively(false);	
+			}
 		}
 	}
 	
@@ -102,12 +105,8 @@ public class GenericToasterController : MonoBehaviour
 		m_PopUpAnimation.gameObject.SetActiveRecursively(true);
 		m_PopUpText.text = message;
 		
-		// A disabled pop-up hides the confirm button. Nothing here turns it back on, so it stays
-		// hidden for later pop-ups.
-		if(!enabled)
-		{
-			m_Check.gameObject.SetActiveRecursively(false);
-		}
+		// A disabled pop-up hides the confirm button; an enabled one shows it again.
+		m_Check.gameObject.SetActiveRecursively(enabled);
 		
 		StartCoroutine(FadeInPopUp());
 	}

@@ -151,7 +151,8 @@ public class HelpMenuController : GUIStateBase
 			//start idle loop for magic seed
 			showPlantMovementLoop = true;
 			// The extra 0.1 s pads the loop period slightly past the clip length.
-			StartCoroutine(PlayPlantAnimationIdle(SeedsAnimationRoot["HelpScreen_UseMagicSeeds_Idle"].length + 0.1f));
+			StopCoroutine("PlayPlantAnimationIdle");
+			StartCoroutine("PlayPlantAnimationIdle", SeedsAnimationRoot["HelpScreen_UseMagicSeeds_Idle"].length + 0.1f);
 		}
 		
 		blockButtons = false;
@@ -187,7 +188,8 @@ public class HelpMenuController : GUIStateBase
 			// the one above was.
 			StopCoroutine("PlayHoppyAnimationStart");
 			showHoppyMovementLoop = true;
-			StartCoroutine(PlayHoppyAnimationIdle(HoppyEnterAnimationRoot["HelpScreen_Movement_Idle"].clip.length + 0.1f));
+			StopCoroutine("PlayHoppyAnimationIdle");
+			StartCoroutine("PlayHoppyAnimationIdle", HoppyEnterAnimationRoot["HelpScreen_Movement_Idle"].clip.length + 0.1f);
 			
 		} else if(currentStep==1) {
 			TaskAnimationRoot.Play("HelpScreen_CompleteTasks_End");
@@ -326,6 +328,9 @@ public class HelpMenuController : GUIStateBase
 	
 	protected override IEnumerator FadeOut()
 	{
+		// Leaving ends the idle loops, so they replay no clips over the exit animations.
+		showHoppyMovementLoop = false;
+		showPlantMovementLoop = false;
 		animation.Play("Menu_Help_Leave");
 		StepSwitchAnimationRoot.Play("Menu_Help_Step" + (currentStep+1) + "_Leave");
 		switch(currentStep) 
@@ -362,7 +367,8 @@ public class HelpMenuController : GUIStateBase
 			yield return new WaitForSeconds(HoppyEnterAnimationRoot["HelpScreen_Movement_Start"].length);
 			StopCoroutine("PlayHoppyAnimationStart");
 			showHoppyMovementLoop = true;
-			StartCoroutine(PlayHoppyAnimationIdle(HoppyEnterAnimationRoot["HelpScreen_Movement_Idle"].length + 0.1f));
+			StopCoroutine("PlayHoppyAnimationIdle");
+			StartCoroutine("PlayHoppyAnimationIdle", HoppyEnterAnimationRoot["HelpScreen_Movement_Idle"].length + 0.1f);
 			
 		} else {
 			yield return new WaitForSeconds(StepSwitchAnimationRoot["Menu_Help_Step1_Enter"].length);

@@ -667,7 +667,7 @@ public class MainCharacterController : MonoBehaviour
 				// otherwise it walks below 30 and jogs in between.
 				if(m_ballState == BallState.Small && m_thisRigidbody.velocity.x > m_MaxSpeedBigBall)
 				{
-					m_runningAudioSource.clip = m_sfxRunning;
+					m_runningAudioSource.clip = m_sfxRunningWater;
 					
 					if(!m_runningAudioSource.isPlaying)
 						m_runningAudioSource.Play();
@@ -680,7 +680,7 @@ public class MainCharacterController : MonoBehaviour
 				}
 				else
 				{
-					m_runningAudioSource.clip = m_sfxRunning;
+					m_runningAudioSource.clip = m_sfxRunningWater;
 					
 					if(!m_runningAudioSource.isPlaying)
 						m_runningAudioSource.Play();
@@ -934,9 +934,9 @@ public class MainCharacterController : MonoBehaviour
 	
 	public void UpdateFireFlies(int count)
 	{
-		// A lower count plays the disappear animation for the old count. A higher count adds a
-		// spark effect under the firefly at the new count, which must be 1 to 3, removed after 10
-		// seconds.
+		// A lower count plays the disappear animation for the old count; a drop to zero keeps the
+		// object active so it shows. A higher count adds a spark effect under the firefly at the new
+		// count, which must be 1 to 3, removed after 10 seconds.
 		if(count < oldCount && oldCount > 0)
 		{
 			SoundManager.Instance.PlaySFX(m_sfxFireFlyExpires);
@@ -948,7 +948,7 @@ public class MainCharacterController : MonoBehaviour
 			m_FireFlyAnim.Play("Spawn_" + count.ToString());
 		}
 	
-		m_FireFlyAnim.gameObject.SetActiveRecursively(count != 0);
+		m_FireFlyAnim.gameObject.SetActiveRecursively(count != 0 || oldCount > 0);
 		
 		if(count > 0)
 		{

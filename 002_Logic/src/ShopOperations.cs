@@ -20,8 +20,8 @@ public static class ShopOperations
                     break;
 				case CoinShopElementTypes.Clothes:
 					{
-						if (ClientInfo.Player.BaseData.BoughtCostumes != null) {
-							ClientInfo.Player.BaseData.BoughtCostumes.Add(item.NameId);
+						if (player.BaseData.BoughtCostumes != null) {
+							player.BaseData.BoughtCostumes.Add(item.NameId);
 						}
 					}
 					break;

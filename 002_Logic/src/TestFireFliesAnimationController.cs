@@ -126,8 +126,8 @@ public class TestFireFliesAnimationController : MonoBehaviour {
 			m_FireFlyAnim.Play("Spawn_" + count);	
 		}
 	
-		// Hidden entirely when the count is 0.
-		m_FireFlyAnim.gameObject.SetActiveRecursively(count == 0 ? false : true);		
+		// Hidden entirely when the count is 0, unless it has just dropped there and Disappear_1 plays.
+		m_FireFlyAnim.gameObject.SetActiveRecursively(count == 0 ? oldCount > 0 : true);		
 
 		if(count > 0)
 		{

@@ -100,7 +100,7 @@ public class TestHoppyAnimationController : MonoBehaviour {
 		{
 			// Do jump motion
 			// Use our own physics for now, sorry buddy.
-			hoppy.transform.Translate(0.0f, _jumpVelocity, 0.0f);
+			hoppy.transform.Translate(0.0f, _jumpVelocity * Time.deltaTime, 0.0f);
 
 			_jumpVelocity -= gravity * Time.deltaTime;
 

@@ -34,6 +34,8 @@ namespace UnityEngine
 					Engine.StopCoroutine(c);
 		}
 
+		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
+
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in m_Coroutines.ToArray())

@@ -82,6 +82,36 @@ public class EngineLoopTests : IDisposable
 		Assert.True(t.m_ToasterAnimation.gameObject.activeSelf);
 		RunTo(6.6f); // the end clip (0.5 s) has played
 		Assert.False(t.m_ToasterAnimation.gameObject.activeSelf);
+
+		t.ShowToaster("D");
+		RunTo(8.7f); // D's end clip plays
+		t.ShowToaster("E");
+		RunTo(9.2f);
+		Assert.True(t.m_ToasterAnimation.gameObject.activeSelf);
+		Assert.Equal("E", t.m_ToasterText.text);
+	}
+
+	[Fact]
+	public void HoppyJumpsAsHighAtAnyFrameRate()
+	{
+		float Peak(float dt)
+		{
+			Engine.Reset();
+			Engine.Load(HostScene("TestHoppyAnimationController"));
+			Transform hoppy = GameObject.Find("Hoppy").transform;
+			Engine.Frame(dt);
+			Input.PressKey(KeyCode.Space);
+			float peak = 0f;
+			for (int i = 0; i < 2f / dt; i++)
+			{
+				Engine.Frame(dt);
+				peak = Math.Max(peak, hoppy.position.y);
+			}
+			return peak;
+		}
+		float atFifty = Peak(0.02f);
+		Assert.InRange(atFifty, 1f, 1.5f); // jumpVelocity² / (2 gravity) = 1.25
+		Assert.Equal(atFifty, Peak(0.04f), 0.1f);
 	}
 
 	[Fact]

@@ -89,6 +89,15 @@ public class MenuTests : IDisposable
 			"Start Enter Menu", "Leave Menu before", "Leave State Asynch: Menu_Background", "Enter new Menu" }, steps);
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(BackgroundMenuController)));
 		Assert.False(Active("GlobalLoadingSpinner") != null, "the loading overlay is still shown");
+
+		// Shown again while its leave animation plays, the overlay stays.
+		AsynchStatusController status = CoreStateMgr.Instance.AsynchStatusController;
+		status.ShowGlobalLoading("Loading");
+		status.HideGlobalLoading();
+		Engine.Frame();
+		status.ShowGlobalLoading("Loading");
+		Engine.Run(status.m_Animations["LoadingScreen_Leave"].length + 0.1f);
+		Assert.True(Active("GlobalLoadingSpinner") != null, "the loading overlay is hidden while loading");
 	}
 
 	[Fact]
@@ -108,13 +117,18 @@ public class MenuTests : IDisposable
 	public void APopupAskedForDuringATransitionIsShownAfterIt()
 	{
 		List<string> log = StartGame();
-		RecordingState popup = Make<RecordingState>("Menu_TestPopup", Ui.transform);
-		popup.IsPopUp = true;
-		Obj("PopupChild", popup.transform);
-		popup.gameObject.SetActiveRecursively(false);
-		popup.gameObject.active = true;
 		var states = (Dictionary<string, GUIStateBase>)typeof(CoreUIMgr).GetField("States", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ui);
-		states.Add("Menu_TestPopup", popup);
+		RecordingState Popup(string name)
+		{
+			RecordingState p = Make<RecordingState>(name, Ui.transform);
+			p.IsPopUp = true;
+			Obj("PopupChild", p.transform);
+			p.gameObject.SetActiveRecursively(false);
+			p.gameObject.active = true;
+			states.Add(name, p);
+			return p;
+		}
+		RecordingState popup = Popup("Menu_TestPopup");
 
 		Ui.EnterState("Menu_Extras"); // its fade-in lasts 0.5 s
 		Ui.EnterState("Menu_TestPopup");
@@ -135,6 +149,33 @@ public class MenuTests : IDisposable
 		Current<ExtrasMenuController>();
 		Assert.True(Ui.IsPopupQueueEmpty());
 		Assert.False(popup.transform.GetChild(0).gameObject.activeSelf);
+
+		// Three asked for during a transition are shown one after another.
+		RecordingState second = Popup("Menu_TestPopup2"), third = Popup("Menu_TestPopup3");
+		Ui.EnterState("Menu_Main");
+		foreach (string name in new[] { "Menu_TestPopup", "Menu_TestPopup2", "Menu_TestPopup3" }) Ui.EnterState(name);
+		Engine.Run(1f);
+		foreach (GUIStateBase shown in new GUIStateBase[] { popup, second, third })
+		{
+			Assert.Same(shown, Ui.CurrentGUIState);
+			Ui.LeaveState();
+			Engine.Run(0.5f);
+		}
+		Current<MainMenuController>();
+		Assert.True(Ui.IsPopupQueueEmpty());
+
+		// Asked for while a menu enters from the background, a popup waits for it and is entered once.
+		Ui.LeaveState();
+		Engine.Run(1f);
+		Current<BackgroundMenuController>();
+		popup.Calls.Clear();
+		Ui.EnterState("Menu_Extras");
+		Ui.EnterState("Menu_TestPopup");
+		Assert.Empty(popup.Calls);
+		Engine.Run(1f);
+		Assert.Same(popup, Ui.CurrentGUIState);
+		Assert.IsType<ExtrasMenuController>(Ui.LastGUIState);
+		Assert.Single(popup.Calls, c => c.StartsWith("Prepare"));
 	}
 
 	[Fact]

@@ -67,6 +67,7 @@ public class StageTests : IDisposable
 		RageSpline[] splines = Field<RageSplineAsync[]>(CreateLandscapeManager.Instance, "m_spline");
 		Assert.All(splines.Take(3), s => Assert.True(s.GetPointCount() > 0));
 		Assert.All(splines.Skip(3), s => Assert.Equal(-9999f, s.transform.position.x));
+		Assert.All(Enumerable.Range(1, splines[0].GetPointCount() - 1), i => Assert.True(splines[0].GetPosition(i).x > splines[0].GetPosition(i - 1).x, "point " + i)); // the start hill, then the hills
 		Vector3 start = splines[0].GetPosition(0) + V(5f, 5f);
 		Assert.Contains("Char Start pos = " + start, log);
 		Assert.Equal(start, Hero.transform.position);
