@@ -127,7 +127,7 @@ public class TestFireFliesAnimationController : MonoBehaviour {
 		}
 	
 		// Hidden entirely when the count is 0, unless it has just dropped there and Disappear_1 plays.
-		m_FireFlyAnim.gameObject.SetActiveRecursively(count == 0 ? oldCount > 0 : true);		
+		m_FireFlyAnim.gameObject.SetActiveRecursively(count != 0 || oldCount > 0);		
 
 		if(count > 0)
 		{
