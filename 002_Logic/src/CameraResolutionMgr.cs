@@ -45,16 +45,16 @@ public class CameraResolutionMgr : MonoBehaviour
 
             // Containers and layouts are re-pointed and marked dirty so the UI follows the new
             // camera size right away.
-            Object[] arr = FindObjectsOfType(typeof(ContainerControl));
-            foreach(ContainerControl i in arr) {
-                i.m_RenderCamera = camera;
-                i.LateUpdate();
-                i.UpdateOffset();
+            Object[] containers = FindObjectsOfType(typeof(ContainerControl));
+            foreach(ContainerControl container in containers) {
+                container.m_RenderCamera = camera;
+                container.LateUpdate();
+                container.UpdateOffset();
             }
 
-            Object[] arr2 = FindObjectsOfType(typeof(LayoutControl));
-            foreach (LayoutControl i in arr2) {
-                i.SetDirtyFlag();
+            Object[] layouts = FindObjectsOfType(typeof(LayoutControl));
+            foreach (LayoutControl layout in layouts) {
+                layout.SetDirtyFlag();
             }
         }
     }

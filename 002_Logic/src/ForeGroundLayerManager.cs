@@ -95,20 +95,20 @@ public class ForeGroundLayerManager : MonoBehaviour
 	
 	private void RemoveObject(int index)
 	{
-		GameObject gameObject = m_activeObjects[index];
+		GameObject obj = m_activeObjects[index];
 		m_activeObjects.RemoveAt(index);
-		m_unusedObjects.Add(gameObject);
-		gameObject.SetActiveRecursively(false);
+		m_unusedObjects.Add(obj);
+		obj.SetActiveRecursively(false);
 	}
 	
 	private void CreateNewObject(float from, float to)
 	{
 		int index = UnityEngine.Random.Range(0, m_unusedObjects.Count);
-		GameObject gameObject = m_unusedObjects[index];
+		GameObject obj = m_unusedObjects[index];
 		m_unusedObjects.RemoveAt(index);
-		m_activeObjects.Add(gameObject);
-		gameObject.SetActiveRecursively(true);
-		gameObject.transform.localPosition = new UnityEngine.Vector3(UnityEngine.Random.Range(from, to), -45.0f, 202);
+		m_activeObjects.Add(obj);
+		obj.SetActiveRecursively(true);
+		obj.transform.localPosition = new UnityEngine.Vector3(UnityEngine.Random.Range(from, to), -45.0f, 202);
 	}
 	
 	private void CreateNewObject()

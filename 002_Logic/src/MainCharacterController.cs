@@ -281,9 +281,9 @@ public class MainCharacterController : MonoBehaviour
 		}
 	}
 	
-	public void ActivateFireFlyGlow(bool flag)
+	public void ActivateFireFlyGlow(bool activate)
 	{	
-		StartCoroutine(AnimateFireFlyGlow(flag));
+		StartCoroutine(AnimateFireFlyGlow(activate));
 	}
 	
 	public void PlayCockCrowSFX()
@@ -330,40 +330,40 @@ public class MainCharacterController : MonoBehaviour
 		SoundManager.Instance.PlaySFX(m_sfxCheers[UnityEngine.Random.Range(0, m_sfxCheers.Length)]);
 	}
 	
-	private IEnumerator AnimateFireFlyGlow(bool flag)
+	private IEnumerator AnimateFireFlyGlow(bool activate)
 	{
-		if(flag)
+		if(activate)
 		{
-			m_FireFlyGlow.SetActiveRecursively(flag);
+			m_FireFlyGlow.SetActiveRecursively(activate);
 		}
 		
 		// This reads and writes the shared material, so every renderer using it fades together.
 		// Alpha goes from 0 to 0.25 over about one second.
 		Color c = m_FireFlyGlowRenderer.sharedMaterial.GetColor("_TintColor");
 
-		float deltaTime = 0.0f;
+		float elapsed = 0.0f;
 		
 		do
 		{
-			if(flag)
+			if(activate)
 			{
-				c.a = deltaTime * 0.25f;
+				c.a = elapsed * 0.25f;
 			}
 			else
 			{
-				c.a = (1.0f - deltaTime) * 0.25f;
+				c.a = (1.0f - elapsed) * 0.25f;
 			}
-			deltaTime += Time.deltaTime;
+			elapsed += Time.deltaTime;
 	
 			m_FireFlyGlowRenderer.sharedMaterial.SetColor("_TintColor", c);
 			
 			yield return null;
 		}
-		while(deltaTime < 1.0f);
+		while(elapsed < 1.0f);
 		
-		if(!flag)
+		if(!activate)
 		{
-			m_FireFlyGlow.SetActiveRecursively(flag);
+			m_FireFlyGlow.SetActiveRecursively(activate);
 		}
 	}
 
@@ -779,9 +779,9 @@ public class MainCharacterController : MonoBehaviour
 			// layer 9) within 7 units below.
 			if((m_thisRigidbody.velocity.y >= 0.0f))
 			{
-				int layer1 = 512; // layer 9, crate
+				int crateLayerMask = 512; // layer 9, crate
 
-				if(Physics.Raycast(transform.position, Vector3.down, 7.0f, layer1))
+				if(Physics.Raycast(transform.position, Vector3.down, 7.0f, crateLayerMask))
 				{
 					Vector3 velocity = m_thisRigidbody.velocity;
 					

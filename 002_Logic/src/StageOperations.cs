@@ -28,10 +28,10 @@ public static class StageOperations
         stage.AddGlobalScore(collectableBalancingData.GlobalScorePoints, nameId == "firefly");
     }
 
-    internal static void SwitchDayTime(StageGameData stage, DayPartTypes m_dayPart)
+    internal static void SwitchDayTime(StageGameData stage, DayPartTypes dayPart)
     {
-        stage.SwitchDayPart(m_dayPart);
-        if (m_dayPart == DayPartTypes.AM && CreateLandscapeManager.Instance != null) CreateLandscapeManager.Instance.NewDay();
+        stage.SwitchDayPart(dayPart);
+        if (dayPart == DayPartTypes.AM && CreateLandscapeManager.Instance != null) CreateLandscapeManager.Instance.NewDay();
     }
     
 

@@ -90,12 +90,12 @@ public static class TaskBalancingDataProvider {
     /// <summary>
     /// Expects TaskRands to hold at least triggerNum+1 entries; a profile without them throws here.
     /// </summary>
-    private static void AddTrigger(List<TriggerData> trigger, PlayerData player, int triggerNum) {
-        int triggerIdx = player.TaskRands[triggerNum][0];
-        TriggerTypes[] triggerGroup = m_BalancingData[triggerIdx];
-        int groupIdx = player.TaskRands[triggerNum][1];
+    private static void AddTrigger(List<TriggerData> triggerList, PlayerData player, int triggerNum) {
+        int balancingDataIdx = player.TaskRands[triggerNum][0];
+        TriggerTypes[] triggerGroup = m_BalancingData[balancingDataIdx];
+        int triggerValueIdx = player.TaskRands[triggerNum][1];
 
-        TriggerTypes triggerType = triggerGroup[groupIdx];
+        TriggerTypes triggerType = triggerGroup[triggerValueIdx];
 
         // Targets use level+1, so level 0 already gets a non-base value, e.g. level 0 gives notes
         // 200 + 1*15 = 215.
@@ -103,47 +103,47 @@ public static class TaskBalancingDataProvider {
 
         switch (triggerType) {
             case TriggerTypes.Collect: 
-                if (triggerIdx == 0) {
-                    if (groupIdx == 0) {
-                        trigger.Add(GenerateNewTriggerEntry(TriggerTypes.Collect, "note", 200 + level * 15));
+                if (balancingDataIdx == 0) {
+                    if (triggerValueIdx == 0) {
+                        triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.Collect, "note", 200 + level * 15));
                     } else {
                         // Mathf.RoundToInt rounds halves to even: level 3 gives 20 +
                         // RoundToInt(4.5) = 24, level 5 gives 20 + RoundToInt(7.5) = 28.
-                        trigger.Add(GenerateNewTriggerEntry(TriggerTypes.Collect, "firefly", 20 + Mathf.RoundToInt(level * 1.5f)));
+                        triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.Collect, "firefly", 20 + Mathf.RoundToInt(level * 1.5f)));
                     }
-                } else if (triggerIdx == 4) {
-                    if (groupIdx == 0) {
-                        trigger.Add(GenerateNewTriggerEntry(TriggerTypes.Collect, "double_note", 20 + Mathf.RoundToInt(level * 1.5f)));
+                } else if (balancingDataIdx == 4) {
+                    if (triggerValueIdx == 0) {
+                        triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.Collect, "double_note", 20 + Mathf.RoundToInt(level * 1.5f)));
                     } else {
-                        trigger.Add(GenerateNewTriggerEntry(TriggerTypes.Collect, "coin", 10 + Mathf.RoundToInt(level * 1.5f)));
+                        triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.Collect, "coin", 10 + Mathf.RoundToInt(level * 1.5f)));
                     }
                 }
                 break;
             case TriggerTypes.NightsCompleted:
                 // Grows slowly: level 9 (value 10) gives 3 + 2 = 5 nights.
-                trigger.Add(GenerateNewTriggerEntry(TriggerTypes.NightsCompleted, string.Empty, 3 + Mathf.RoundToInt(level * 0.2f)));
+                triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.NightsCompleted, string.Empty, 3 + Mathf.RoundToInt(level * 0.2f)));
                 break;
             case TriggerTypes.DaysCompleted:
-                trigger.Add(GenerateNewTriggerEntry(TriggerTypes.DaysCompleted, string.Empty, 3 + Mathf.RoundToInt(level * 0.2f)));
+                triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.DaysCompleted, string.Empty, 3 + Mathf.RoundToInt(level * 0.2f)));
                 break;
             case TriggerTypes.FeverModeStarted:
-                trigger.Add(GenerateNewTriggerEntry(TriggerTypes.FeverModeStarted, string.Empty, 3 + Mathf.RoundToInt(level * 0.1f)));
+                triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.FeverModeStarted, string.Empty, 3 + Mathf.RoundToInt(level * 0.1f)));
                 break;
             case TriggerTypes.FeverModeDuration:
-                trigger.Add(GenerateNewTriggerEntry(TriggerTypes.FeverModeDuration, string.Empty, 15 + Mathf.RoundToInt(level * 0.5f)));
+                triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.FeverModeDuration, string.Empty, 15 + Mathf.RoundToInt(level * 0.5f)));
                 break;
             case TriggerTypes.ScoreReached:
                 // Linear growth, e.g. level 4 (value 5) needs 4000 + 2500 = 6500 points.
-                trigger.Add(GenerateNewTriggerEntry(TriggerTypes.ScoreReached, string.Empty, 4000 + level * 500));               
+                triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.ScoreReached, string.Empty, 4000 + level * 500));               
                 break;
             case TriggerTypes.RunDuration:
-                trigger.Add(GenerateNewTriggerEntry(TriggerTypes.RunDuration, string.Empty, 5 + Mathf.RoundToInt(level * 0.5f)));
+                triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.RunDuration, string.Empty, 5 + Mathf.RoundToInt(level * 0.5f)));
                 break;
             case TriggerTypes.JumpDuration:
-                trigger.Add(GenerateNewTriggerEntry(TriggerTypes.JumpDuration, string.Empty, 2 + Mathf.RoundToInt(level * 0.2f)));
+                triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.JumpDuration, string.Empty, 2 + Mathf.RoundToInt(level * 0.2f)));
                 break;
             case TriggerTypes.OverallJumpDuration:
-                trigger.Add(GenerateNewTriggerEntry(TriggerTypes.OverallJumpDuration, string.Empty, 20 + level * 2));
+                triggerList.Add(GenerateNewTriggerEntry(TriggerTypes.OverallJumpDuration, string.Empty, 20 + level * 2));
                 break;
             default:
                 break;
