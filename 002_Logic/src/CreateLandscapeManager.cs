@@ -85,7 +85,7 @@ public class CreateLandscapeManager:MonoBehaviour
 
         for ( int i = 0; i < m_SplineCount; i++) {
             // Each spline is parked far to the left until it has been generated.
-            m_spline[i] = (RageSplineAsync)Instantiate(m_MasterSpline) as RageSplineAsync;
+            m_spline[i] = (RageSplineAsync)Instantiate(m_MasterSpline);
             m_spline[i].transform.position = new Vector3(-9999,0,0);
             m_spline[i].transform.parent = transform;
             if(dayCycleController!=null)

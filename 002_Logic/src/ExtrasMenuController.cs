@@ -98,8 +98,7 @@ public class ExtrasMenuController : GUIStateBase
 	{
 		// The total price of all selected seeds is checked against the player's coins before
 		// anything is charged.
-		int priceTo0 = GetComulatedPrice();
-		if(!ShopOperations.CanBuyObject(ClientInfo.Player, priceTo0)) 
+		if(!ShopOperations.CanBuyObject(ClientInfo.Player, GetComulatedPrice())) 
 		{
 			string message = LocaHelper.Tr("want_to_buy_coins_msg");
 			CoreUIMgr.Instance.m_ToasterController.ShowPopUp(message, true);

@@ -179,7 +179,7 @@ public class MainCharacterController : MonoBehaviour
 		
 		// The equipped clothes value indexes the prefab array directly, so it must stay within its
 		// length.
-		var prefab = m_CharAnim[ProfileMgr<PlayerData>.GetProfileMgr().CurrentProfile.EquippedClothes] as BoneAnimation;
+		var prefab = m_CharAnim[ProfileMgr<PlayerData>.GetProfileMgr().CurrentProfile.EquippedClothes];
 		BoneAnimation charAnim = Instantiate(prefab) as BoneAnimation;
 		charAnim.transform.parent = this.transform;
 		charAnim.mLocalTransform.localPosition = Vector3.zero;

@@ -141,8 +141,6 @@ public static class PlayerOperations
     }
 
     
-    private static System.Comparison<int[]> fe;
-
     internal static void UpdateHighScore(PlayerGameData player)
     {
 

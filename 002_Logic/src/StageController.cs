@@ -55,11 +55,10 @@ public class StageController : MonoBehaviour
 
 	private void UpdateDayPart()
 	{
-		bool flag = StageController.m_currentStage.CurrentDayPart == DayPartTypes.AM;
 		// DayPartPercent spans the full day plus night cycle, so it passes 1 only after night
 		// ends; e.g. 90s elapsed of a 60s day and 60s night gives 0.75.
 		StageController.m_currentStage.DayPartPercent = this.m_elapsedTime / (GlobalBalancingDataProvider.DayDuration + GlobalBalancingDataProvider.NightDuration);
-		if (flag)
+		if (StageController.m_currentStage.CurrentDayPart == DayPartTypes.AM)
 		{
 			if (this.m_elapsedTime > GlobalBalancingDataProvider.DayDuration)
 			{
