@@ -6,12 +6,12 @@ using System.Collections;
 using MeldeTroLib.Text;
 
 public class CoreStateMgr : MonoBehaviour {
+    public static LocaConfig LocaConfig = new LocaConfig();
+    
     /// <summary>
     /// The getter and setter forward to ClientInfo so other code can reach the manager through
     /// ClientInfo.
     /// </summary>
-    public static LocaConfig LocaConfig = new LocaConfig();
-    
     public static CoreStateMgr Instance
     {
         get

@@ -6,9 +6,6 @@ using MeldeTroLib.Text;
 
 public class HelpMenuController : GUIStateBase
 {
-	/// <summary>
-	/// Four tutorial steps, with currentStep running from 0 to 3.
-	/// </summary>
 	public UIInputTrigger  			BackButton;
 	public UIInputTrigger  			PreviousStepButton;
 	public UIInputTrigger			NextStepButton;
@@ -30,6 +27,9 @@ public class HelpMenuController : GUIStateBase
 	
 	public float m_jumpCrossFadeSpeed = 0.2f;
 	
+	/// <summary>
+	/// Four tutorial steps, with currentStep running from 0 to 3.
+	/// </summary>
 	private int						currentStep = 0;
 	
 	public UILabel					StepLabel;
